@@ -1,0 +1,338 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.Assertions;
+
+using UnityEngine.UI;
+
+using UnityEngine.SceneManagement;
+
+public class SceneBlocks:MonoBehaviour {
+	//dynamic game Objects
+	private Vector3 model_potion;
+	private Vector3 model_potion1;
+	public  static SceneBlocks Instance;
+
+	//parts
+	Vector3[] Parts_initPostions;
+	Vector3[] Parts_initRotations;
+	Vector3[] Parts_initScales;
+	Vector3[] Parts_Postions;
+	Vector3[] Parts_Scales;
+	Vector3[] Parts_Rotations;
+
+	SpriteRenderer[] Parts;
+	//================================
+
+	private  int blocks=0;
+	private  int[] blocksArray=new int[]{2,2,2,2,2,2,2,2};
+
+	private  int currentBlocks=2;
+
+	private int nParts;
+
+	//parts Postion
+	private float tolerance = 150f;
+	private float Xfactor = 600f;
+	private float Yfactor = 150f;
+	private float distance = 300f;
+
+	private int[] randomOrder;
+
+	private bool lastBackKey;
+
+	private int lastTouchCount;
+
+	private static List<String> partList=new List<string>();
+
+	private static List<Vector3> partPosition = new List<Vector3>();
+
+	private bool isDraging=false;
+
+	private GameObject DragingPart;
+
+	private int DragingPartIndex;
+
+	private int index = 0;
+
+	private int colorIndex;
+
+	private bool isPlace;
+
+	private List<string> partContainer = new List<string>();
+	// Use this for initialization
+	void Start () 
+	{
+		Instance = this;
+		partList.Clear();
+		partContainer.Clear();
+		Parts = gameObject.GetComponentsInChildren<SpriteRenderer>();
+		nParts = Parts.Length;
+
+		Parts_Postions = new Vector3[nParts];
+		Parts_Scales = new Vector3[nParts];
+		Parts_Rotations = new Vector3[nParts];
+		//Record init info
+		for(int i=0;i<nParts;i++)
+		{
+			int temp = i + 1;
+			Parts_Postions[i] = Parts[i].gameObject.transform.position;
+			Parts_Scales[i] =  Parts[i].gameObject.transform.localScale;
+			Parts_Rotations[i] = Parts[i].gameObject.transform.eulerAngles;
+			Parts[i].gameObject.GetComponent<BoxCollider2D>().enabled = false;
+			Parts[i].enabled = false;
+		}
+
+		model_potion = GameObject.Find ("model").transform.position;
+		model_potion1 = GameObject.Find ("model1").transform.position;
+	}
+
+	public void InitPartsCakeBlock(){
+		colorIndex = partList.Count;
+		Parts_initPostions = new Vector3[blocksArray[blocks]];
+		Parts_initScales = new Vector3[blocksArray[blocks]];
+		Parts_initRotations = new Vector3[blocksArray[blocks]];
+		float startScale = 42750;
+
+		int initNum = 0;
+		
+		float partScale = 0;
+			
+		for(int i=0;i<blocksArray[blocks];i++)
+		{
+			int plusIndex = partList.Count + i;
+			int temp = plusIndex + 1;
+			
+			if(i == 0){
+				partScale = 120;
+			}else{
+				initNum = plusIndex - 1;
+				partScale = 120;
+			}
+			Parts[plusIndex].gameObject.GetComponent<BoxCollider2D>().enabled = true;
+			Parts[plusIndex].enabled = true;
+		
+		if(i == 0){
+				Parts[plusIndex].transform.position=new Vector3(model_potion.x,model_potion.y); 
+
+			}else{
+				Debug.Log("height=" + Parts[plusIndex].sprite.texture.height);
+				
+				Parts[plusIndex].transform.position=(new Vector3(model_potion1.x,model_potion1.y)); 
+			}
+			
+			Parts[plusIndex].transform.localScale = new Vector3(partScale,partScale,1f);
+			Parts_initPostions [i] = Parts [plusIndex].transform.position;
+			Parts_initRotations [i] = Parts [plusIndex].transform.localRotation.eulerAngles;
+			Parts_initScales [i] = Parts [plusIndex].transform.localScale;
+				
+		}
+	}
+	// Update is called once per frame
+	void Update () 
+	{
+		if(Input.GetKey(KeyCode.Escape))
+		{
+			if(!lastBackKey)
+			{
+				lastBackKey=true;
+				return;
+			}
+		}
+		else
+		{
+			lastBackKey=Input.GetKey(KeyCode.Escape);
+		}
+
+
+		Vector2 touchPos = Vector2.zero;
+		int currentTouchCount = 0;
+
+		Vector2 Puzzlepic_pos = new Vector2(250, 0);
+		
+		//Update the current touch count
+		if(Input.touchCount > 0)
+		{
+			//Does the user touch on the screen?
+			touchPos = Input.GetTouch(0).position;
+			currentTouchCount = Input.touchCount;
+		}
+		else if(Input.GetMouseButton(0))
+		{
+			touchPos = new Vector2(Input.mousePosition.x, Input.mousePosition.y);
+			currentTouchCount = 1;
+		}
+		
+		if(touchPos != Vector2.zero && lastTouchCount == 0)
+		{
+			Vector3 worldPoint = Camera.allCameras[0].ScreenToWorldPoint(touchPos);
+			RaycastHit2D hit = Physics2D.Raycast(worldPoint,Vector2.zero);
+
+			if(hit && partList!=null && partList.Count>0) {
+				foreach(string temp in partList) {
+					if(hit.transform.gameObject.name==temp) {
+						return;
+					}
+				}
+			}
+
+			lastTouchCount = Input.touchCount;
+
+			if(hit && hit.transform.gameObject.name.StartsWith("part") && !isDraging) {
+				isDraging = true;
+
+				DragingPart = hit.transform.gameObject;
+
+
+				for(int i=0;i<nParts;i++)
+				{
+					if(DragingPart == Parts[i].gameObject)
+					{
+						DragingPartIndex = i;
+
+						string musicName = "music" + JigsawPro.Config.sharedConfig.CurrentTheme +  JigsawPro.Config.sharedConfig.CurrentLevel + DragingPartIndex;
+						
+						break;
+					}
+				}
+				iTween.ScaleTo(DragingPart, Parts_Scales[DragingPartIndex], 0.3f);
+				iTween.RotateTo(DragingPart, Parts_Rotations[DragingPartIndex], 0.5f);
+				DragingPart.GetComponent<SpriteRenderer>().sortingOrder = 100;
+			}
+		}else if(lastTouchCount != 0 && currentTouchCount != 0) {
+			if(isDraging) {
+				Vector3 temp = Camera.allCameras[0].ScreenToWorldPoint(touchPos - Puzzlepic_pos);
+				DragingPart.transform.position = new Vector2(temp.x,temp.y);
+			}
+		}else if(lastTouchCount != 0 && currentTouchCount == 0 && isDraging) {
+			int i = 0;
+			for(i=0;i<nParts;i++){
+				string sourc = DragingPart.name;
+				if(Parts[i].transform.gameObject.name.Substring(Parts[i].transform.gameObject.name.Length - 2,2) == sourc.Substring(sourc.Length - 2,2))
+				{
+					DragingPartIndex = i;
+				}else{
+					continue;
+				}
+					
+				if(Mathf.Abs(DragingPart.transform.position.x - Parts_Postions[DragingPartIndex].x) <= tolerance) {
+					if(Mathf.Abs(DragingPart.transform.position.y - Parts_Postions[DragingPartIndex].y) <= tolerance) {
+						if(partContainer.Contains(Parts[DragingPartIndex].name)){
+							isPlace = true;
+							break;
+						}
+						CakePage.instance.position = Parts_Postions[DragingPartIndex];
+						CakePage.instance.isPartFish = true;
+
+						DragingPart.transform.position = Parts_Postions[DragingPartIndex];
+						Debug.Log("放置" + DragingPartIndex + "到位置(x" + touchPos.x + ",y" + touchPos.y + ")");
+
+						JigsawPro.AudioClips.instance.JigsawSFX("playJigsaw");
+
+						DragingPart.GetComponent<SpriteRenderer>().sortingOrder = 20;
+						partList.Add(DragingPart.name);
+						partContainer.Add(Parts[i].name);
+						DragingPart.GetComponent<SpriteRenderer>().sortingOrder = 20 + currentBlocks + DragingPartIndex;
+
+						int shubiao = 0;
+						index = 0;
+						for (int j=0; j<blocksArray[blocks]; j++)
+                        {
+							shubiao = colorIndex + j;
+								if (! partList.Contains(Parts[shubiao].name))
+								{
+                                	iTween.MoveTo(Parts[shubiao].gameObject, Parts_initPostions[index], 0.5f);
+                            		index++;
+								}
+                        }
+						
+						//删掉阴影中对应的部分
+						foreach (SpriteRenderer sr in CakePage.instance.blackParts) {
+							if (sr != null) {
+								if (sr.name.Substring (sr.name.Length - 4, 4) == Parts [DragingPartIndex].name.Substring (Parts [DragingPartIndex].name.Length - 4, 4)) {
+									UnityEngine.Object.Destroy (GameObject.Find ("character" + Parts [DragingPartIndex].name.Substring (Parts [DragingPartIndex].name.Length - 4, 4)));
+								}
+							}
+						}
+						break;
+						
+					}
+				}
+			}
+
+			if(i >= nParts || isPlace){
+				isPlace = false;
+				Debug.Log("放置" + DragingPartIndex + "失败，回到原位, (" + DragingPart.transform.position.x + "," + DragingPart.transform.position.y + ") -> (" + Parts_Postions[DragingPartIndex].x + "," + Parts_Postions[DragingPartIndex].y + ");");
+
+                int shubiao = 0;
+                index = 0;
+                for (int j=0; j<blocksArray[blocks]; j++)
+                {
+					shubiao = colorIndex + j;
+					if (!partList.Contains(Parts[shubiao].name))
+					{
+						iTween.MoveTo(Parts[shubiao].gameObject, Parts_initPostions[index], 0.5f);
+                      	index++;
+					}
+                }
+				iTween.ScaleTo (DragingPart, Parts_initScales [DragingPartIndex - colorIndex], 0.5f);
+				iTween.RotateTo (DragingPart, Parts_initRotations [DragingPartIndex - colorIndex], 0.5f);
+				DragingPart.GetComponent<SpriteRenderer>().sortingOrder = 20;
+			}
+
+			lastTouchCount = currentTouchCount;
+			isDraging = false;
+		}
+
+		lastTouchCount = currentTouchCount;
+		CheckFinish();
+	}
+
+	//检测完成情况
+	public void CheckFinish(){
+		//检测方案：检测是否完成当前层数，如果是则挖出下层形状轮廓
+		int drpartList = currentBlocks;
+		if(partList!=null && partList.Count == drpartList){
+			
+			if(partList.Count == Parts.Length){
+				
+				CakePage.instance.isFinish = true;
+			}else{
+				blocks ++;
+				
+				if(currentBlocks + blocksArray[blocks] > Parts.Length){//判断剩余的数量是否够拆解的
+					blocksArray[blocks] = Parts.Length - currentBlocks;
+					currentBlocks = Parts.Length;	
+				}else{
+					currentBlocks = currentBlocks + blocksArray [blocks];	
+				}
+				for(int i= partList.Count; i<currentBlocks; i++){
+					string sourc = Parts [i].transform.gameObject.name;
+					GameObject.Find ("character" + sourc.Substring (sourc.Length - 4, 4)).GetComponent<BoxCollider2D> ().enabled = true;
+					CakePage.instance.blackParts[i].enabled = true;
+					CakePage.instance.blackParts [i].sortingOrder = 20 + currentBlocks + i;
+				}
+				InitPartsCakeBlock ();
+			}
+		}
+	}
+	
+	public void OnFinish()
+	{
+	}
+	
+	//Button Functions
+	public void GoBack()
+	{
+		lastTouchCount = 0;
+		JigsawPro.AudioClips.instance.PlayPoppingBubbleSFX();
+		SceneManager.LoadScene("LevelSelect");
+	}
+	
+	//Button Functions
+	public void Retry()
+	{
+		InitPartsCakeBlock ();
+	}
+	
+}
