@@ -25,7 +25,7 @@ public class PuzzleModule : MonoBehaviour
     private SpriteRenderer[] Parts;
 
     private int blocks;
-    private int[] blocksArray = { 2, 2, 2, 2, 2, 2, 2 };
+    private int[] blocksArray = { 2, 2, 2, 2, 2, 2, 2, 2 };
     private int currentBlocks = 2;
 
     private int nParts;
@@ -70,7 +70,7 @@ public class PuzzleModule : MonoBehaviour
             PartsRotations[i] = Parts[i].gameObject.transform.eulerAngles;
             // Batch mode hides every piece and disables its collider at start; each batch is
             // enabled as it is laid out.
-            if (Config.sharedConfig.GameMode == GameMode.ColorBlockMode)
+            if (Config.sharedConfig.GameMode == GameMode.ColorBlock)
             {
                 GameObject.Find("part" + j).GetComponent<BoxCollider2D>().enabled = false;
                 Parts[i].enabled = false;
@@ -519,7 +519,7 @@ public class PuzzleModule : MonoBehaviour
                         index++;
                     }
                 }
-                else if(Config.sharedConfig.GameMode == GameMode.ColorBlockMode)
+                else if(Config.sharedConfig.GameMode == GameMode.ColorBlock)
                 {
                     // Placed pieces in batch mode get a sorting order above 20 that grows with the
                     // batch and the index, so later pieces draw over earlier ones.
@@ -544,10 +544,10 @@ public class PuzzleModule : MonoBehaviour
                         if (spriteRenderer == null)
                             continue;
 
-                        // Silhouette names carry the piece number after an 8-character prefix and
+                        // Silhouette names carry the piece number after the 9-character prefix "character" and
                         // pieces after "part", so matching suffixes pair a piece with its
                         // silhouette.
-                        if (spriteRenderer.name.Substring(8) == DragingPart.name.Substring(4))
+                        if (spriteRenderer.name.Substring(9) == DragingPart.name.Substring(4))
                         {
                             UnityEngine.Object.Destroy(GameObject.Find("character" + DragingPart.name.Substring(4)));
                         }
@@ -580,7 +580,7 @@ public class PuzzleModule : MonoBehaviour
                     iTween.ScaleTo(DragingPart, PartsInitScales[DragingPartIndex], 0.5f);
                     iTween.RotateTo(DragingPart, PartsInitRotations[DragingPartIndex], 0.5f);
                 }
-                else if(Config.sharedConfig.GameMode == GameMode.ColorBlockMode)
+                else if(Config.sharedConfig.GameMode == GameMode.ColorBlock)
                 {
                     int partIndex = 0;
                     index = 0;
@@ -616,7 +616,7 @@ public class PuzzleModule : MonoBehaviour
         {
             count = PartsPositions.Length;
         }
-        else if (Config.sharedConfig.GameMode == GameMode.ColorBlockMode)
+        else if (Config.sharedConfig.GameMode == GameMode.ColorBlock)
         {
             // In batch mode the target is the pieces released so far, not the total, so this fires
             // once per finished batch and then opens the next one.
@@ -630,7 +630,7 @@ public class PuzzleModule : MonoBehaviour
             {
                 GamePage.instance.isFinish = true;
             }
-            else if (Config.sharedConfig.GameMode == GameMode.ColorBlockMode)
+            else if (Config.sharedConfig.GameMode == GameMode.ColorBlock)
             {
                 // Only when every piece is placed does the level end; otherwise the next batch is
                 // opened below.
@@ -640,8 +640,8 @@ public class PuzzleModule : MonoBehaviour
                 }
                 else
                 {
-                    // blocks indexes blocksArray, which has seven entries, so more than seven
-                    // batches would index past its end.
+                    // blocks indexes blocksArray, which has eight entries, enough batches of two for
+                    // the 16 pieces of the largest puzzle.
                     blocks++;
 
                     // The last batch is clamped to the pieces left. Example: 7 pieces,

@@ -5,6 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement; 
 
+using JigsawPro;
 using TheNextFlow.UnityPlugins;
 
 

@@ -58,6 +58,11 @@ public class menu : MonoBehaviour {
         privacyObj.SetActive(true);
     }
 
+    public void btnHidePrivacy() {
+        PlayerPrefs.SetInt("showPrivacy", 1);
+        privacyObj.SetActive(false);
+    }
+
     public void btnShowFeedbackObj() {
         feedbackObj.SetActive(true);
     }

@@ -1,0 +1,7 @@
+namespace JigsawPro {
+
+    public enum GameMode {
+        Classic,
+        ColorBlock
+    }
+}
