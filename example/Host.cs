@@ -75,9 +75,9 @@ public static class Host {
         return Make("SelectLevel").AddComponent<SelectLevel>();
     }
 
-    // The solved place of piece i: rows of four on the left of the screen.
+    // The solved place of piece i: rows of four, farther apart than the drop tolerance.
     public static Vector3 Solved(int i) {
-        return new Vector3(-600 + i % 4 * 120, 300 - i / 4 * 120, 0);
+        return new Vector3(-600 + i % 4 * 320, 300 - i / 4 * 320, 0);
     }
 
     static SpriteRenderer Piece(string name, Vector3 position, Transform parent) {

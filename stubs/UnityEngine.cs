@@ -210,7 +210,7 @@ namespace UnityEngine {
         internal Component Copy() {
             Component copy = (Component)MemberwiseClone();
             if (copy is MonoBehaviour mb)
-                mb.awoken = mb.started = false;
+                mb.unityAwoken = mb.unityStarted = false;
             return copy;
         }
     }
@@ -332,7 +332,7 @@ namespace UnityEngine {
 
     public class MonoBehaviour : Behaviour {
         internal static readonly List<Coroutine> running = new List<Coroutine>();
-        internal bool awoken, started;
+        internal bool unityAwoken, unityStarted;
 
         public Coroutine StartCoroutine(IEnumerator routine) {
             Coroutine coroutine = new Coroutine { routine = routine, owner = this };
@@ -346,10 +346,15 @@ namespace UnityEngine {
             return StartCoroutine((IEnumerator)method.Invoke(this, null));
         }
 
+        // Private messages of a base script count too, as in Unity.
         internal void Send(string message) {
-            MethodInfo method = GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
-            if (method != null)
-                method.Invoke(this, null);
+            for (Type type = GetType(); type != typeof(MonoBehaviour); type = type.BaseType) {
+                MethodInfo method = type.GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
+                if (method != null) {
+                    method.Invoke(this, null);
+                    return;
+                }
+            }
         }
     }
 
@@ -359,15 +364,15 @@ namespace UnityEngine {
         public static void Frame() {
             List<MonoBehaviour> behaviours = GameObject.all.Where(go => go.activeInHierarchy)
                 .SelectMany(go => go.components.OfType<MonoBehaviour>()).ToList();
-            foreach (MonoBehaviour b in behaviours.Where(b => !b.awoken).ToList()) {
-                b.awoken = true;
+            foreach (MonoBehaviour b in behaviours.Where(b => !b.unityAwoken).ToList()) {
+                b.unityAwoken = true;
                 b.Send("Awake");
             }
-            foreach (MonoBehaviour b in behaviours.Where(b => !b.started && b.enabled && !b.destroyed).ToList()) {
-                b.started = true;
+            foreach (MonoBehaviour b in behaviours.Where(b => !b.unityStarted && b.enabled && !b.destroyed).ToList()) {
+                b.unityStarted = true;
                 b.Send("Start");
             }
-            foreach (MonoBehaviour b in behaviours.Where(b => b.started && b.enabled && !b.destroyed).ToList())
+            foreach (MonoBehaviour b in behaviours.Where(b => b.unityStarted && b.enabled && !b.destroyed).ToList())
                 b.Send("Update");
             foreach (Coroutine c in MonoBehaviour.running.ToList()) {
                 if (c.owner.destroyed || !c.routine.MoveNext())
