@@ -129,7 +129,6 @@ namespace UnityEngine {
         bool active = true;
         public Transform transform { get; private set; }
         public override string name { get; set; }
-        public GameObject gameObject { get { return this; } }
         public bool activeSelf { get { return active; } }
         public bool activeInHierarchy { get { return active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
 
@@ -141,8 +140,6 @@ namespace UnityEngine {
                 Attach((Component)Activator.CreateInstance(type));
             all.Add(this);
         }
-
-        public GameObject() : this("New Game Object") { }
 
         void Attach(Component component) {
             component.gameObject = this;
