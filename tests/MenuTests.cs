@@ -116,9 +116,10 @@ public class MenuTests {
     [Fact]
     public void AdCallsReachTheActivityOnlyWhereTheirFlagIsOn() {
         App.Start("oppo", pushServer: false);
-        AdsInit.InitBanner(); AdsInit.CloseBanner(); AdsInit.InitInter(); AdsInit.ShowInter(); AdsInit.InitNativeAds(); AdsInit.ShowNativeAds(); AdsInit.HideNativeAds();
+        Action[] adCalls = { AdsInit.InitBanner, AdsInit.CloseBanner, AdsInit.InitInter, AdsInit.ShowInter, AdsInit.InitNativeAds, AdsInit.ShowNativeAds, AdsInit.HideNativeAds };
+        Array.ForEach(adCalls, call => call());
         AdsInit.showBanner = AdsInit.showInter = AdsInit.showNative = true;
-        AdsInit.InitBanner(); AdsInit.CloseBanner(); AdsInit.InitInter(); AdsInit.ShowInter(); AdsInit.InitNativeAds(); AdsInit.ShowNativeAds(); AdsInit.HideNativeAds();
+        Array.ForEach(adCalls, call => call());
 
         Assert.Equal(new[] { "GetChannel()", "AddBannerAds(1)", "DestoryAds(1)", "InitInter(1)", "ShowInter(1)", "InitNativeAd(1)", "ShowNativeAd(1)", "HideNativeAd(1)" }, AndroidActivity.Calls);
     }
