@@ -2,21 +2,22 @@ using System.Reflection;
 using JigsawPro;
 using Push;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 // The host's part that the Unity scenes and the player would do: builds the objects that each scene's scripts
 // look up or bind, and feeds touches and keys frame by frame.
 public static class Host {
 
-    static GameObject Make(string name, Vector3 position, Transform parent = null) {
+    static GameObject Make(string name, Vector3 position = default, Transform parent = null) {
         GameObject go = new GameObject(name);
         go.transform.SetParent(parent, false);
         go.transform.localPosition = position;
         return go;
     }
 
-    static GameObject Make(string name) {
-        return Make(name, new Vector3(0, 0, 0));
+    public static string Scene() {
+        return SceneManager.GetActiveScene().name;
     }
 
     static void Camera() {
@@ -39,7 +40,7 @@ public static class Host {
             clips.poppingBubbleClip = new AudioClip { name = "poppingBubble" };
             clips.jigsawClips = new[] { new AudioClip { name = "playJigsaw" } };
             AudioSources sources = audio.AddComponent<AudioSources>();
-            sources.musicSource = Make("Music", new Vector3(0, 0, 0), audio.transform).AddComponent<AudioSource>();
+            sources.musicSource = Make("Music", parent: audio.transform).AddComponent<AudioSource>();
             sources.musicSource.Play();
         }
         menu script = Make("Menu").AddComponent<menu>();
@@ -65,7 +66,7 @@ public static class Host {
         foreach (int theme in new[] { 3, 5, 6 }) {
             GameObject go = Make("Theme" + theme);
             go.AddComponent<Image>().color = new Color(0.5f, 0.5f, 0.5f, 1);
-            Make("Lock", new Vector3(0, 0, 0), go.transform);
+            Make("Lock", parent: go.transform);
         }
         return Make("ThemeSelect").AddComponent<ThemeSelect>();
     }

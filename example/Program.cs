@@ -2,17 +2,12 @@ using System;
 using JigsawPro;
 using Push;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 
 // The example: the game from its main menu to a finished puzzle, as a user would go, the host's part done by Host.
 public static class Program {
 
     static void Step(string text) {
         Console.WriteLine("== " + text);
-    }
-
-    static string Scene() {
-        return SceneManager.GetActiveScene().name;
     }
 
     public static void Main() {
@@ -33,13 +28,13 @@ public static class Program {
         Step("colour-block mode chosen");
         mainMenu.ChoseNextScene(1);
         Engine.Frames(2);
-        Step("scene: " + Scene());
+        Step("scene: " + Host.Scene());
         Host.ThemeSelect().GoLevelSelect(1);
         Engine.Frames(2);
-        Step("theme " + Config.sharedConfig.CurrentTheme + " chosen, scene: " + Scene());
+        Step("theme " + Config.sharedConfig.CurrentTheme + " chosen, scene: " + Host.Scene());
         Host.LevelSelect().GoGamePage(1);
         Engine.Frame();
-        Step("level " + Config.sharedConfig.CurrentLevel + " chosen, scene: " + Scene());
+        Step("level " + Config.sharedConfig.CurrentLevel + " chosen, scene: " + Host.Scene());
 
         int pieces = 6;
         Host.GamePage(pieces);

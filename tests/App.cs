@@ -4,7 +4,6 @@ using System.Reflection;
 using System.Runtime.CompilerServices;
 using JigsawPro;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 // Tests share static state (Config, PlayerPrefs, the scene): they run one at a time.
@@ -30,10 +29,6 @@ static class App {
         menu script = Host.Menu();
         Engine.Frames(3);
         return script;
-    }
-
-    public static string Scene() {
-        return SceneManager.GetActiveScene().name;
     }
 
     public static string Sound() {

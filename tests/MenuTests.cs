@@ -78,7 +78,7 @@ public class MenuTests {
         Assert.Equal("button", App.Sound());
         Engine.Frame();
 
-        Assert.Equal(scene, App.Scene());
+        Assert.Equal(scene, Host.Scene());
         Assert.Equal("PageBegin(" + page + ")", Umeng.Analytics.Calls[^1]);
         Assert.Equal(pausesMusic, !AudioSources.instance.MusicAudioSource().isPlaying);
         Assert.Equal(button == "ShowSongs", menu.isTypePiano);
@@ -95,7 +95,7 @@ public class MenuTests {
 
         Assert.Equal(mode, Config.sharedConfig.GameMode);
         Assert.Equal(play, menu.selectMode);
-        Assert.Equal(scene, App.Scene());
+        Assert.Equal(scene, Host.Scene());
         Assert.Equal("PageBegin(" + page + ")", Umeng.Analytics.Calls[^1]);
     }
 
@@ -137,14 +137,14 @@ public class MenuTests {
             AudioSources.instance.MusicAudioSource().Play();
             typeof(MusicGameMainMenu).GetMethod("Go" + instrument).Invoke(music, null);
             Engine.Frame();
-            Assert.Equal(instrument, App.Scene(), ignoreCase: true);
+            Assert.Equal(instrument, Host.Scene(), ignoreCase: true);
             Assert.False(AudioSources.instance.MusicAudioSource().isPlaying);
             music = Host.MusicMenu();
             Engine.Frame();
         }
 
         Host.PressEscape(2);
-        Assert.Equal("menu", App.Scene());
+        Assert.Equal("menu", Host.Scene());
         Assert.Equal("button", App.Sound());
     }
 }

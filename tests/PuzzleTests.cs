@@ -100,7 +100,7 @@ public class PuzzleTests {
         PuzzleModule.Instance.GoBack();
         Engine.Frame();
         Assert.Equal("poppingBubble", App.Sound());
-        Assert.Equal("LevelSelect", App.Scene());
+        Assert.Equal("LevelSelect", Host.Scene());
 
         Host.CakePage("part0101", "part0201");
         Engine.Frame();
@@ -108,6 +108,6 @@ public class PuzzleTests {
         SceneBlocks.Instance.GoBack();
         Engine.Frame();
         Assert.Equal("poppingBubble", App.Sound());
-        Assert.Equal("LevelSelect", App.Scene());
+        Assert.Equal("LevelSelect", Host.Scene());
     }
 }

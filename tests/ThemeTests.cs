@@ -47,16 +47,16 @@ public class ThemeTests {
         Open("oppo", 1).GoLevelSelect(4);
         Engine.Frame();
         Assert.Equal(4, Config.sharedConfig.CurrentTheme);
-        Assert.Equal("LevelSelect", App.Scene());
+        Assert.Equal("LevelSelect", Host.Scene());
 
         Host.LevelSelect().GoGamePage(3);
         Engine.Frame();
         Assert.Equal(3, Config.sharedConfig.CurrentLevel);
-        Assert.Equal("GamePage", App.Scene());
+        Assert.Equal("GamePage", Host.Scene());
 
         Host.LevelSelect().GoBack();
         Engine.Frame();
-        Assert.Equal("ThemeSelect", App.Scene());
+        Assert.Equal("ThemeSelect", Host.Scene());
     }
 
     [Fact]
@@ -73,14 +73,14 @@ public class ThemeTests {
         Assert.Equal("doPay(60)", AndroidActivity.Calls[^1]);
         Assert.Equal(0, PlayerPrefs.GetInt("IsUnlock"));
         Assert.False(Unlocked(3));
-        Assert.Equal("ThemeSelectClassic", App.Scene());
+        Assert.Equal("ThemeSelectClassic", Host.Scene());
 
         themes.UnlockTheme();
         Assert.Equal(1, PlayerPrefs.GetInt("IsUnlock"));
         Assert.True(Unlocked(3) && Unlocked(5) && Unlocked(6));
         themes.GoLevelSelect(3);
         Engine.Frame();
-        Assert.Equal("LevelSelect", App.Scene());
+        Assert.Equal("LevelSelect", Host.Scene());
     }
 
     [Fact]
@@ -89,7 +89,7 @@ public class ThemeTests {
         Engine.Frame();
 
         Assert.Equal("ShowInter(1)", AndroidActivity.Calls[^1]);
-        Assert.Equal("Menu", App.Scene());
+        Assert.Equal("Menu", Host.Scene());
         Assert.Equal("PageEnd(GameClassic)", Umeng.Analytics.Calls[^1]);
     }
 }
