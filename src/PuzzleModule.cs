@@ -82,7 +82,7 @@ public class PuzzleModule : MonoBehaviour
     {
         // colorIndex marks the first piece of this batch and is used later to map a piece index
         // into the batch arrays.
-        colorIndex = partList.Count;
+        colorIndex = currentBlocks - blocksArray[blocks];
         int initPosX = 300;
         int initPos = 150;
         int stepMultiPlier = 150;
@@ -93,24 +93,27 @@ public class PuzzleModule : MonoBehaviour
         int initPosYOffset = 0;
 
         // Init arrays are sized for this batch only and indexed from zero, unlike classic mode,
-        // which indexes by piece.
+        // which indexes by piece; positions are indexed by tray slot, as the tray closes up.
         PartsInitPostions = new Vector3[blocksArray[blocks]];
         PartsInitScales = new Vector3[blocksArray[blocks]];
         PartsInitRotations = new Vector3[blocksArray[blocks]];
 
         initPosXOffset = 250;
         initPosYOffset = 0;
+        int slot = 0;
 
         for (int i = 0; i < blocksArray[blocks]; i++)
         {
-            // The batch starts right after the pieces already placed, so pieces are handed out in
-            // child order.
-            int index = partList.Count + i;
+            // The batch starts at its first piece, colorIndex, so pieces are handed out in child
+            // order; a piece of it already placed (before a Retry) keeps its place.
+            int index = colorIndex + i;
             int j = index + 1;
+            if (partList.Contains(Parts[index].name))
+                continue;
 
             float partSize = 0;
-            // Pieces turned by 90 degrees lie along their height, so height is used as the size.
-            if (Mathf.Abs(Parts[index].transform.rotation.eulerAngles.z) == 90)
+            // Pieces turned by 90 or 270 degrees lie along their height, so height is used as the size.
+            if (Mathf.Round(Parts[index].transform.rotation.eulerAngles.z) % 180 == 90)
             {
                 partSize = Parts[index].sprite.rect.height;
             }
@@ -262,10 +265,10 @@ public class PuzzleModule : MonoBehaviour
             Parts[index].enabled = true;
 
             // give new random position, rotation and scale (smaller in size)
-            if (i == 0)
+            if (slot == 0)
             {
-                // The first piece of a batch goes at the "position" marker; each later one sits
-                // 500 units below the one before it.
+                // The first piece of a batch left to place goes at the "position" marker; each later
+                // one sits 500 units below the one before it.
                 Parts[index].transform.position = new Vector3(GameObject.Find("position").transform.position.x,
                                                                GameObject.Find("position").transform.position.y);
             }
@@ -277,7 +280,7 @@ public class PuzzleModule : MonoBehaviour
             // A piece's tray scale becomes its scale when dropped away from its target.
             Parts[index].transform.localScale = new Vector3(percent, percent, 1);
 
-            PartsInitPostions[i] = Parts[index].transform.position;
+            PartsInitPostions[slot++] = Parts[index].transform.position;
             PartsInitRotations[i] = Parts[index].transform.localRotation.eulerAngles;
             PartsInitScales[i] = Parts[index].transform.localScale;
         }

@@ -88,7 +88,7 @@ public class SceneBlocks:MonoBehaviour {
 	}
 
 	public void InitPartsCakeBlock(){
-		colorIndex = partList.Count;
+		colorIndex = currentBlocks - blocksArray[blocks];
 		Parts_initPostions = new Vector3[blocksArray[blocks]];
 		Parts_initScales = new Vector3[blocksArray[blocks]];
 		Parts_initRotations = new Vector3[blocksArray[blocks]];
@@ -97,11 +97,15 @@ public class SceneBlocks:MonoBehaviour {
 		int initNum = 0;
 		
 		float partScale = 0;
+		index = 0;
 			
 		for(int i=0;i<blocksArray[blocks];i++)
 		{
-			int plusIndex = partList.Count + i;
+			int plusIndex = colorIndex + i;
 			int temp = plusIndex + 1;
+			if(partList.Contains(Parts[plusIndex].name)){
+				continue;
+			}
 			
 			if(i == 0){
 				partScale = 120;
@@ -112,7 +116,7 @@ public class SceneBlocks:MonoBehaviour {
 			Parts[plusIndex].gameObject.GetComponent<BoxCollider2D>().enabled = true;
 			Parts[plusIndex].enabled = true;
 		
-		if(i == 0){
+		if(index == 0){
 				Parts[plusIndex].transform.position=new Vector3(model_potion.x,model_potion.y); 
 
 			}else{
@@ -122,7 +126,7 @@ public class SceneBlocks:MonoBehaviour {
 			}
 			
 			Parts[plusIndex].transform.localScale = new Vector3(partScale,partScale,1f);
-			Parts_initPostions [i] = Parts [plusIndex].transform.position;
+			Parts_initPostions [index++] = Parts [plusIndex].transform.position;
 			Parts_initRotations [i] = Parts [plusIndex].transform.localRotation.eulerAngles;
 			Parts_initScales [i] = Parts [plusIndex].transform.localScale;
 				

@@ -106,9 +106,11 @@ public class menu : MonoBehaviour {
     }
 
     private string GetChannel() {
-        AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-        AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
-        return jo.Call<string>("GetChannel");
+        using (AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer")) {
+            using (AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity")) {
+                return jo.Call<string>("GetChannel");
+            }
+        }
     }
 
 

@@ -49,6 +49,7 @@ namespace UnityEngine {
 
     public static class Mathf {
         public static float Abs(float f) { return Math.Abs(f); }
+        public static float Round(float f) { return (float)Math.Round(f); }
     }
 
     public static class Random {

@@ -58,6 +58,12 @@ public class PuzzleTests {
         for (int i = 0; i < pieces; i++) {
             Host.Drag("part" + (i + 1), Host.Solved(i));
             Assert.Null(GameObject.Find("character" + (i + 1)));
+            if (i == 0) {
+                PuzzleModule.Instance.Retry();
+                Assert.Equal(Host.Solved(0), Position("part1"));
+                Assert.Equal(tray, Position("part2"));
+                Assert.False(GameObject.Find("part3").GetComponent<SpriteRenderer>().enabled);
+            }
             if (i % 2 == 1 && i + 1 < pieces) {
                 Assert.Equal(tray, Position("part" + (i + 2)));
                 Assert.True(GameObject.Find("character" + (i + 2)).GetComponent<SpriteRenderer>().enabled);
@@ -77,6 +83,10 @@ public class PuzzleTests {
         Host.Drag("part0101", Host.Solved(1));
         Assert.Equal(Host.Solved(1), Position("part0101"));
         Assert.Null(GameObject.Find("character0201"));
+        cake.Retry();
+        Assert.Equal(Host.Solved(1), Position("part0101"));
+        Assert.Equal(tray, Position("part0201"));
+        Assert.False(GameObject.Find("part0302").GetComponent<SpriteRenderer>().enabled);
 
         Host.Drag("part0201", Host.Solved(1));
         Assert.Equal(tray, Position("part0201"));
