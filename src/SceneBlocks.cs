@@ -97,7 +97,7 @@ public class SceneBlocks:MonoBehaviour {
 		int initNum = 0;
 		
 		float partScale = 0;
-		index = 0;
+		int slot = 0;
 			
 		for(int i=0;i<blocksArray[blocks];i++)
 		{
@@ -116,7 +116,7 @@ public class SceneBlocks:MonoBehaviour {
 			Parts[plusIndex].gameObject.GetComponent<BoxCollider2D>().enabled = true;
 			Parts[plusIndex].enabled = true;
 		
-		if(index == 0){
+		if(slot == 0){
 				Parts[plusIndex].transform.position=new Vector3(model_potion.x,model_potion.y); 
 
 			}else{
@@ -126,7 +126,7 @@ public class SceneBlocks:MonoBehaviour {
 			}
 			
 			Parts[plusIndex].transform.localScale = new Vector3(partScale,partScale,1f);
-			Parts_initPostions [index++] = Parts [plusIndex].transform.position;
+			Parts_initPostions [slot++] = Parts [plusIndex].transform.position;
 			Parts_initRotations [i] = Parts [plusIndex].transform.localRotation.eulerAngles;
 			Parts_initScales [i] = Parts [plusIndex].transform.localScale;
 				
