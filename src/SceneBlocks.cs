@@ -9,8 +9,8 @@ using UnityEngine.SceneManagement;
 
 public class SceneBlocks:MonoBehaviour {
 	//dynamic game Objects
-	private Vector3 model_potion;
-	private Vector3 model_potion1;
+	private Vector3 model_position;
+	private Vector3 model_position1;
 	public  static SceneBlocks Instance;
 
 	//parts
@@ -83,8 +83,8 @@ public class SceneBlocks:MonoBehaviour {
 			Parts[i].enabled = false;
 		}
 
-		model_potion = GameObject.Find ("model").transform.position;
-		model_potion1 = GameObject.Find ("model1").transform.position;
+		model_position = GameObject.Find ("model").transform.position;
+		model_position1 = GameObject.Find ("model1").transform.position;
 	}
 
 	public void InitPartsCakeBlock(){
@@ -101,34 +101,34 @@ public class SceneBlocks:MonoBehaviour {
 			
 		for(int i=0;i<blocksArray[blocks];i++)
 		{
-			int plusIndex = colorIndex + i;
-			int temp = plusIndex + 1;
-			if(partList.Contains(Parts[plusIndex].name)){
+			int partIndex = colorIndex + i;
+			int temp = partIndex + 1;
+			if(partList.Contains(Parts[partIndex].name)){
 				continue;
 			}
 			
 			if(i == 0){
 				partScale = 120;
 			}else{
-				initNum = plusIndex - 1;
+				initNum = partIndex - 1;
 				partScale = 120;
 			}
-			Parts[plusIndex].gameObject.GetComponent<BoxCollider2D>().enabled = true;
-			Parts[plusIndex].enabled = true;
+			Parts[partIndex].gameObject.GetComponent<BoxCollider2D>().enabled = true;
+			Parts[partIndex].enabled = true;
 		
 		if(slot == 0){
-				Parts[plusIndex].transform.position=new Vector3(model_potion.x,model_potion.y); 
+				Parts[partIndex].transform.position=new Vector3(model_position.x,model_position.y); 
 
 			}else{
-				Debug.Log("height=" + Parts[plusIndex].sprite.texture.height);
+				Debug.Log("height=" + Parts[partIndex].sprite.texture.height);
 				
-				Parts[plusIndex].transform.position=(new Vector3(model_potion1.x,model_potion1.y)); 
+				Parts[partIndex].transform.position=(new Vector3(model_position1.x,model_position1.y)); 
 			}
 			
-			Parts[plusIndex].transform.localScale = new Vector3(partScale,partScale,1f);
-			Parts_initPostions [slot++] = Parts [plusIndex].transform.position;
-			Parts_initRotations [i] = Parts [plusIndex].transform.localRotation.eulerAngles;
-			Parts_initScales [i] = Parts [plusIndex].transform.localScale;
+			Parts[partIndex].transform.localScale = new Vector3(partScale,partScale,1f);
+			Parts_initPostions [slot++] = Parts [partIndex].transform.position;
+			Parts_initRotations [i] = Parts [partIndex].transform.localRotation.eulerAngles;
+			Parts_initScales [i] = Parts [partIndex].transform.localScale;
 				
 		}
 	}
@@ -152,7 +152,7 @@ public class SceneBlocks:MonoBehaviour {
 		Vector2 touchPos = Vector2.zero;
 		int currentTouchCount = 0;
 
-		Vector2 Puzzlepic_pos = new Vector2(250, 0);
+		Vector2 offsetTouchPos = new Vector2(250, 0);
 		
 		//Update the current touch count
 		if(Input.touchCount > 0)
@@ -173,8 +173,8 @@ public class SceneBlocks:MonoBehaviour {
 			RaycastHit2D hit = Physics2D.Raycast(worldPoint,Vector2.zero);
 
 			if(hit && partList!=null && partList.Count>0) {
-				foreach(string temp in partList) {
-					if(hit.transform.gameObject.name==temp) {
+				foreach(string placedName in partList) {
+					if(hit.transform.gameObject.name==placedName) {
 						return;
 					}
 				}
@@ -205,14 +205,14 @@ public class SceneBlocks:MonoBehaviour {
 			}
 		}else if(lastTouchCount != 0 && currentTouchCount != 0) {
 			if(isDraging) {
-				Vector3 temp = Camera.allCameras[0].ScreenToWorldPoint(touchPos - Puzzlepic_pos);
-				DragingPart.transform.position = new Vector2(temp.x,temp.y);
+				Vector3 worldPoint = Camera.allCameras[0].ScreenToWorldPoint(touchPos - offsetTouchPos);
+				DragingPart.transform.position = new Vector2(worldPoint.x,worldPoint.y);
 			}
 		}else if(lastTouchCount != 0 && currentTouchCount == 0 && isDraging) {
 			int i = 0;
 			for(i=0;i<nParts;i++){
-				string sourc = DragingPart.name;
-				if(Parts[i].transform.gameObject.name.Substring(Parts[i].transform.gameObject.name.Length - 2,2) == sourc.Substring(sourc.Length - 2,2))
+				string partName = DragingPart.name;
+				if(Parts[i].transform.gameObject.name.Substring(Parts[i].transform.gameObject.name.Length - 2,2) == partName.Substring(partName.Length - 2,2))
 				{
 					DragingPartIndex = i;
 				}else{
@@ -238,14 +238,14 @@ public class SceneBlocks:MonoBehaviour {
 						partContainer.Add(Parts[i].name);
 						DragingPart.GetComponent<SpriteRenderer>().sortingOrder = 20 + currentBlocks + DragingPartIndex;
 
-						int shubiao = 0;
+						int partIndex = 0;
 						index = 0;
 						for (int j=0; j<blocksArray[blocks]; j++)
                         {
-							shubiao = colorIndex + j;
-								if (! partList.Contains(Parts[shubiao].name))
+							partIndex = colorIndex + j;
+								if (! partList.Contains(Parts[partIndex].name))
 								{
-                                	iTween.MoveTo(Parts[shubiao].gameObject, Parts_initPostions[index], 0.5f);
+                                	iTween.MoveTo(Parts[partIndex].gameObject, Parts_initPostions[index], 0.5f);
                             		index++;
 								}
                         }
@@ -268,14 +268,14 @@ public class SceneBlocks:MonoBehaviour {
 				isPlace = false;
 				Debug.Log("放置" + DragingPartIndex + "失败，回到原位, (" + DragingPart.transform.position.x + "," + DragingPart.transform.position.y + ") -> (" + Parts_Postions[DragingPartIndex].x + "," + Parts_Postions[DragingPartIndex].y + ");");
 
-                int shubiao = 0;
+                int partIndex = 0;
                 index = 0;
                 for (int j=0; j<blocksArray[blocks]; j++)
                 {
-					shubiao = colorIndex + j;
-					if (!partList.Contains(Parts[shubiao].name))
+					partIndex = colorIndex + j;
+					if (!partList.Contains(Parts[partIndex].name))
 					{
-						iTween.MoveTo(Parts[shubiao].gameObject, Parts_initPostions[index], 0.5f);
+						iTween.MoveTo(Parts[partIndex].gameObject, Parts_initPostions[index], 0.5f);
                       	index++;
 					}
                 }
@@ -311,8 +311,8 @@ public class SceneBlocks:MonoBehaviour {
 					currentBlocks = currentBlocks + blocksArray [blocks];	
 				}
 				for(int i= partList.Count; i<currentBlocks; i++){
-					string sourc = Parts [i].transform.gameObject.name;
-					GameObject.Find ("character" + sourc.Substring (sourc.Length - 4, 4)).GetComponent<BoxCollider2D> ().enabled = true;
+					string partName = Parts [i].transform.gameObject.name;
+					GameObject.Find ("character" + partName.Substring (partName.Length - 4, 4)).GetComponent<BoxCollider2D> ().enabled = true;
 					CakePage.instance.blackParts[i].enabled = true;
 					CakePage.instance.blackParts [i].sortingOrder = 20 + currentBlocks + i;
 				}
