@@ -83,14 +83,9 @@ public class PuzzleModule : MonoBehaviour
         // colorIndex marks the first piece of this batch and is used later to map a piece index
         // into the batch arrays.
         colorIndex = currentBlocks - blocksArray[blocks];
-        int initPosX = 300;
-        int initPos = 150;
-        int stepMultiPlier = 150;
         float maxPixels = 42750f;
         int indexOffset = 0;
         float percent = 0f;
-        int initPosXOffset = 0;
-        int initPosYOffset = 0;
 
         // Init arrays are sized for this batch only and indexed from zero, unlike classic mode,
         // which indexes by piece; positions are indexed by tray slot, as the tray closes up.
@@ -98,8 +93,6 @@ public class PuzzleModule : MonoBehaviour
         PartsInitScales = new Vector3[blocksArray[blocks]];
         PartsInitRotations = new Vector3[blocksArray[blocks]];
 
-        initPosXOffset = 250;
-        initPosYOffset = 0;
         int slot = 0;
 
         for (int i = 0; i < blocksArray[blocks]; i++)
@@ -297,9 +290,6 @@ public class PuzzleModule : MonoBehaviour
         PartsInitScales = new Vector3[nParts];
         PartsInitRotations = new Vector3[nParts];
 
-        int initPosX = 180;
-        int initPos = 1500;
-        int stepMultiPlier = 23;
         float maxPixels = 10000f;
 
         randomOrder = new int[nParts];

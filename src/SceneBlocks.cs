@@ -75,7 +75,6 @@ public class SceneBlocks:MonoBehaviour {
 		//Record init info
 		for(int i=0;i<nParts;i++)
 		{
-			int temp = i + 1;
 			Parts_Postions[i] = Parts[i].gameObject.transform.position;
 			Parts_Scales[i] =  Parts[i].gameObject.transform.localScale;
 			Parts_Rotations[i] = Parts[i].gameObject.transform.eulerAngles;
@@ -92,17 +91,13 @@ public class SceneBlocks:MonoBehaviour {
 		Parts_initPostions = new Vector3[blocksArray[blocks]];
 		Parts_initScales = new Vector3[blocksArray[blocks]];
 		Parts_initRotations = new Vector3[blocksArray[blocks]];
-		float startScale = 42750;
 
-		int initNum = 0;
-		
 		float partScale = 0;
 		int slot = 0;
 			
 		for(int i=0;i<blocksArray[blocks];i++)
 		{
 			int partIndex = colorIndex + i;
-			int temp = partIndex + 1;
 			if(partList.Contains(Parts[partIndex].name)){
 				continue;
 			}
@@ -110,7 +105,6 @@ public class SceneBlocks:MonoBehaviour {
 			if(i == 0){
 				partScale = 120;
 			}else{
-				initNum = partIndex - 1;
 				partScale = 120;
 			}
 			Parts[partIndex].gameObject.GetComponent<BoxCollider2D>().enabled = true;
@@ -193,9 +187,6 @@ public class SceneBlocks:MonoBehaviour {
 					if(DragingPart == Parts[i].gameObject)
 					{
 						DragingPartIndex = i;
-
-						string musicName = "music" + JigsawPro.Config.sharedConfig.CurrentTheme +  JigsawPro.Config.sharedConfig.CurrentLevel + DragingPartIndex;
-						
 						break;
 					}
 				}
@@ -295,8 +286,7 @@ public class SceneBlocks:MonoBehaviour {
 	//检测完成情况
 	public void CheckFinish(){
 		//检测方案：检测是否完成当前层数，如果是则挖出下层形状轮廓
-		int drpartList = currentBlocks;
-		if(partList!=null && partList.Count == drpartList){
+		if(partList!=null && partList.Count == currentBlocks){
 			
 			if(partList.Count == Parts.Length){
 				
