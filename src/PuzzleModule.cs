@@ -2,8 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
-using System.Diagnostics;
-using Debug = UnityEngine.Debug;
 using System;
 using JigsawPro;
 
@@ -51,7 +49,7 @@ public class PuzzleModule : MonoBehaviour
         partList.Clear();
 
         // save part pos rot scale
-        Parts = gameObject.GetComponentsInChildren<SpriteRenderer>() as SpriteRenderer[];
+        Parts = gameObject.GetComponentsInChildren<SpriteRenderer>();
         // Child order defines piece indices for all arrays below; the saved transforms are the
         // solved positions used as snap targets.
         nParts = Parts.Length;
