@@ -80,7 +80,7 @@ public class SuccessEfect : MonoBehaviour
     ballonClone.name = "ballon" + num;
     //克隆且赋值后，还要给子物体赋值，指定父物体为哪个Canvas
     //子物体改变大小等属性
-    ballonClone.transform.SetParent(Canvas.transform.transform, false);
+    ballonClone.transform.SetParent(Canvas.transform, false);
     ballonClone.transform.localPosition = new Vector3(UnityEngine.Random.Range(-800,800), -600,
 	    ballonPrefb.transform.position.z);
     ballonClone.transform.localScale = new Vector3(1, 1, 1);
@@ -95,7 +95,7 @@ public class SuccessEfect : MonoBehaviour
     ballonClone.name = "ballon" + num;
     //克隆且赋值后，还要给子物体赋值，指定父物体为哪个Canvas
     //子物体改变大小等属性
-    ballonClone.transform.SetParent(Canvas.transform.transform, false);
+    ballonClone.transform.SetParent(Canvas.transform, false);
     ballonClone.transform.localPosition = new Vector3(UnityEngine.Random.Range(-800,800), -600,
 	    ballonPrefb.transform.position.z);
     ballonClone.transform.localScale = new Vector3(1, 1, 1);
@@ -108,7 +108,7 @@ public class SuccessEfect : MonoBehaviour
     ballonClone.name = "ballon" + num;
     //克隆且赋值后，还要给子物体赋值，指定父物体为哪个Canvas
     //子物体改变大小等属性
-    ballonClone.transform.SetParent(Canvas.transform.transform, false);
+    ballonClone.transform.SetParent(Canvas.transform, false);
     ballonClone.transform.localPosition = new Vector3(UnityEngine.Random.Range(-800,800), -600,
 	    ballonPrefb.transform.position.z);
     ballonClone.transform.localScale = new Vector3(1, 1, 1);
@@ -126,7 +126,7 @@ public class SuccessEfect : MonoBehaviour
 	  bubbleClone.name = "redbubble";
 	  //克隆且赋值后，还要给子物体赋值，指定父物体为哪个Canvas
 	  //子物体改变大小等属性
-	  bubbleClone.transform.SetParent(Canvas.transform.transform, false);
+	  bubbleClone.transform.SetParent(Canvas.transform, false);
 	  bubbleClone.transform.localPosition = new Vector3(UnityEngine.Random.Range(-800,800), -600,
 		  ballonPrefb.transform.position.z);
 	  bubbleClone.transform.localScale = new Vector3(1, 1, 1);
@@ -139,7 +139,7 @@ public class SuccessEfect : MonoBehaviour
 	  bubbleClone.name = "bluebubble";
 	  //克隆且赋值后，还要给子物体赋值，指定父物体为哪个Canvas
 	  //子物体改变大小等属性
-	  bubbleClone.transform.SetParent(Canvas.transform.transform, false);
+	  bubbleClone.transform.SetParent(Canvas.transform, false);
 	  bubbleClone.transform.localPosition = new Vector3(UnityEngine.Random.Range(-800,800), -600,
 		  ballonPrefb.transform.position.z);
 	  bubbleClone.transform.localScale = new Vector3(1, 1, 1);
@@ -152,7 +152,7 @@ public class SuccessEfect : MonoBehaviour
 	  bubbleClone.name = "purplebubble";
 	  //克隆且赋值后，还要给子物体赋值，指定父物体为哪个Canvas
 	  //子物体改变大小等属性
-	  bubbleClone.transform.SetParent(Canvas.transform.transform, false);
+	  bubbleClone.transform.SetParent(Canvas.transform, false);
 	  bubbleClone.transform.localPosition = new Vector3(UnityEngine.Random.Range(-800,800), -600,
 		  ballonPrefb.transform.position.z);
 	  bubbleClone.transform.localScale = new Vector3(1, 1, 1);
@@ -169,7 +169,7 @@ public class SuccessEfect : MonoBehaviour
 	  rocketClone.name = "redrocket";
 	  //克隆且赋值后，还要给子物体赋值，指定父物体为哪个Canvas
 	  //子物体改变大小等属性
-	  rocketClone.transform.SetParent(Canvas.transform.transform, false);
+	  rocketClone.transform.SetParent(Canvas.transform, false);
 	  rocketClone.transform.localPosition = new Vector3(UnityEngine.Random.Range(-800,800), -600,
 		  ballonPrefb.transform.position.z);
 	  rocketClone.transform.localScale = new Vector3(1, 1, 1);
@@ -183,7 +183,7 @@ public class SuccessEfect : MonoBehaviour
 	  rocketClone.name = "bluerocket";
 	  //克隆且赋值后，还要给子物体赋值，指定父物体为哪个Canvas
 	  //子物体改变大小等属性
-	  rocketClone.transform.SetParent(Canvas.transform.transform, false);
+	  rocketClone.transform.SetParent(Canvas.transform, false);
 	  rocketClone.transform.localPosition = new Vector3(UnityEngine.Random.Range(-800,800), -600,
 		  ballonPrefb.transform.position.z);
 	  rocketClone.transform.localScale = new Vector3(1, 1, 1);
@@ -196,7 +196,7 @@ public class SuccessEfect : MonoBehaviour
 	  rocketClone.name = "purplerocket";
 	  //克隆且赋值后，还要给子物体赋值，指定父物体为哪个Canvas
 	  //子物体改变大小等属性
-	  rocketClone.transform.SetParent(Canvas.transform.transform, false);
+	  rocketClone.transform.SetParent(Canvas.transform, false);
 	  rocketClone.transform.localPosition = new Vector3(UnityEngine.Random.Range(-800,800), -600,
 		  ballonPrefb.transform.position.z);
 	  rocketClone.transform.localScale = new Vector3(1, 1, 1);
