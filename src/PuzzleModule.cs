@@ -409,16 +409,16 @@ public class PuzzleModule : MonoBehaviour
         {
             // Touch on
             Vector3 wp = Camera.allCameras[0].ScreenToWorldPoint(touchPos);
-            RaycastHit2D touchedParts = Physics2D.Raycast(wp, Vector2.zero);
+            RaycastHit2D hit = Physics2D.Raycast(wp, Vector2.zero);
 
             // when the part changed its position, don't make it drag at the same time
-            if (touchedParts && partList != null && partList.Count > 0)
+            if (hit && partList != null && partList.Count > 0)
             {
                 // The early return skips the lastTouchCount update, so each later frame of the
                 // same touch on a placed piece is tested and ignored in the same way.
                 foreach (string t in partList)
                 {
-                    if (touchedParts.transform.gameObject.name == t)
+                    if (hit.transform.gameObject.name == t)
                     {
                         return;
                     }
@@ -429,13 +429,13 @@ public class PuzzleModule : MonoBehaviour
             // assignment at the end of the frame sets it to 1 before the next frame.
             lastTouchCount = Input.touchCount;
 
-            if (touchedParts && touchedParts.transform.gameObject.name.StartsWith("part") == true)
+            if (hit && hit.transform.gameObject.name.StartsWith("part") == true)
             {
                 if (isDraging == false)
                 {
                     isDraging = true;
 
-                    DragingPart = touchedParts.transform.gameObject;
+                    DragingPart = hit.transform.gameObject;
 
                     // Finds the solved-state index of the touched part so its original scale,
                     // rotation and target can be looked up.
