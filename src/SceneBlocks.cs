@@ -92,7 +92,7 @@ public class SceneBlocks:MonoBehaviour {
 		Parts_initScales = new Vector3[blocksArray[blocks]];
 		Parts_initRotations = new Vector3[blocksArray[blocks]];
 
-		float partScale = 0;
+		float partScale = 120;
 		int slot = 0;
 			
 		for(int i=0;i<blocksArray[blocks];i++)
@@ -102,11 +102,6 @@ public class SceneBlocks:MonoBehaviour {
 				continue;
 			}
 			
-			if(i == 0){
-				partScale = 120;
-			}else{
-				partScale = 120;
-			}
 			Parts[partIndex].gameObject.GetComponent<BoxCollider2D>().enabled = true;
 			Parts[partIndex].enabled = true;
 		
